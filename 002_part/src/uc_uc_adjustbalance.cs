@@ -12,6 +12,8 @@ using LORRINOR.DataAccess;
 
 public partial class UC_UC_AdjustBalance : System.Web.UI.UserControl
 {
+    protected GridView GridView1;
+
     #region 事件处理
 
     protected void Page_Load(object sender, EventArgs e)

@@ -16,6 +16,16 @@ using LORRINOR.DataAccess;
 
 public partial class UC_UC_Book : System.Web.UI.UserControl
 {
+    protected Label l_balance;
+    protected Label l_title;
+    protected Label l_date;
+    protected RadioButton RadioButton1;
+    protected RadioButton RadioButton2;
+    protected RadioButton RadioButton3;
+    protected GridView GV_QiPei;
+    protected GridView GV_List;
+    protected Button b_save;
+
     #region 自定义属性
 
     public List<BookDetailData> detailList

@@ -11,6 +11,8 @@ using LORRINOR.DataAccess;
 
 public partial class UC_UC_MaintMenu : System.Web.UI.UserControl
 {
+    protected GridView GV_Menu;
+
 
     #region 事件
 

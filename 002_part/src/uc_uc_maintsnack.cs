@@ -14,6 +14,11 @@ using LORRINOR.Common;
 
 public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
 {
+    protected Label l_date;
+    protected GridView GV_QiPei;
+    protected GridView GV_List;
+    protected Button b_save;
+
     #region 自定义属性
 
     public List<BookDetailData> detailList

@@ -13,6 +13,11 @@ using LORRINOR.Common;
 
 public partial class UC_UC_QueryFee : System.Web.UI.UserControl
 {
+    protected Label l_balance;
+    protected ObjectDataSource ObjectDataSource1;
+    protected GridView GridView1;
+    protected Button Button1;
+
     #region 事件处理
 
     protected void Page_Load(object sender, EventArgs e)

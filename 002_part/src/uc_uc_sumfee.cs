@@ -13,6 +13,8 @@ using LORRINOR.Common;
 
 public partial class UC_UC_SumFee : System.Web.UI.UserControl
 {
+    protected Label Label1;
+
     #region 事件处理
 
     protected void Page_Load(object sender, EventArgs e)
