@@ -299,7 +299,7 @@ namespace selnoTix
 
 		
 		/// <summary>
-		/// The Title and Text values are HTML-encoded. The Url value is never written, and the
+		/// The Title and Text values are HTML-encoded and the Url value is attribute-encoded; the
 		/// image source is written without quotes or encoding.
 		/// </summary>
 		protected string AnchorsListHtmlGenerator(ArrayList aList)
@@ -362,10 +362,10 @@ namespace selnoTix
 					htmlResults.Append("<img src=" + listItemImageSrc + ">");
 				}
 				
+				htmlResults.Append("<A href=\"" + HttpUtility.HtmlAttributeEncode(((Anchor)aList[i]).Url) + "\">");
 				htmlResults.Append("<font size=\"" );
 				htmlResults.Append(linkFontSize + "\" color=\"" + urlForeColor.Name.ToString() + "\">");
 				htmlResults.Append(HttpUtility.HtmlEncode(((Anchor)aList[i]).Text.ToString()));
-				// The closing </A> has no matching opening tag in this output.
 				htmlResults.Append("</font></A>");
 
 				if ( up_Down )
