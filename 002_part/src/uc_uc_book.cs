@@ -170,6 +170,7 @@ public partial class UC_UC_Book : System.Web.UI.UserControl
             b_save.Text = "已提交";
             GV_QiPei.Enabled = false;
             GV_List.Enabled = false;
+            SetSumAmount();
             GridViewRow footRow = GV_List.FooterRow;
             //将订单信息保存到数据库；本位置不进行时间管制
             Measures.InsertBookDetails(detailList);
@@ -269,7 +270,7 @@ public partial class UC_UC_Book : System.Web.UI.UserControl
     protected void RB_CheckedChanged(object sender, EventArgs e)
     {
         string theLastTimeAndM = System.Configuration.ConfigurationManager.AppSettings["TheLastBookTime"];
-        if (((System.DateTime.Now - System.DateTime.Parse(theLastTimeAndM + ":00")).TotalSeconds < 0) || (System.DateTime.Today.AddDays(1).ToString("ddd") == "六" || System.DateTime.Today.AddDays(1).ToString("ddd") == "日") )
+        if (((System.DateTime.Now - System.DateTime.Parse(theLastTimeAndM + ":00")).TotalSeconds < 0) || (System.DateTime.Today.AddDays(1).ToString("ddd").EndsWith("六") || System.DateTime.Today.AddDays(1).ToString("ddd").EndsWith("日")) )
         {
             GV_QiPei.Enabled = true;
             if (SetDetailList())
