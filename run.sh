@@ -51,7 +51,7 @@ events {}
 http {
   access_log off; client_body_temp_path $conf; fastcgi_temp_path $conf; proxy_temp_path $conf;
   server {
-    listen 127.0.0.1:$3; root $web;
+    listen 127.0.0.1:$3; root $web; charset utf-8;
     location / { fastcgi_pass 127.0.0.1:$2; include /etc/nginx/fastcgi_params; fastcgi_param PATH_INFO ""; fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name; }
   }
 }
