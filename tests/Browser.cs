@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 
 /// <summary>
 /// A user's browser on the site that ./run.sh test serves at 127.0.0.1:8081: it keeps the cookies
@@ -93,7 +92,7 @@ public class Browser
     public string Text(string idEnd)
     {
         Match m = Regex.Match(Html, "<(\\w+)[^>]* id=\"[^\"]*" + idEnd + "\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
-        return Regex.Replace(Regex.Replace(HttpUtility.HtmlDecode(m.Groups[2].Value), "<[^>]*>", " "), @"\s+", " ").Trim();
+        return Regex.Replace(Regex.Replace(WebUtility.HtmlDecode(m.Groups[2].Value), "<[^>]*>", " "), @"\s+", " ").Trim();
     }
 
     /// <summary>The full name of the form field whose name ends so.</summary>
@@ -114,6 +113,6 @@ public class Browser
     private static string Attribute(string tag, string name)
     {
         Match m = Regex.Match(tag, " " + name + "=\"([^\"]*)\"");
-        return m.Success ? HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+        return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
     }
 }
