@@ -52,7 +52,7 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
         sb.Append("<tr bgcolor=#CCCCFF><th align=center>快餐</th>");
         foreach (DataRow mRow in menuTable.Select("memo1 is not null"))
         {
-            sb.Append("<th>" + mRow["name"].ToString() + "(" + mRow["memo2"].ToString() + ")" + "</th>");
+            sb.Append("<th>" + HttpUtility.HtmlEncode(mRow["name"].ToString() + "(" + mRow["memo2"].ToString() + ")") + "</th>");
         }
         sb.Append("</tr>");
         while (bookList.Select("flag = '0'").Length > 0)
@@ -60,15 +60,15 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
             uid = bookList.Select("flag = '0'")[0]["uid"].ToString();
             if (i % 2 == 0)
             {
-                sb.Append("<tr bgcolor=Yellow><td>" + bookList.Select("flag = '0'")[0]["username"].ToString() + "</td>");
+                sb.Append("<tr bgcolor=Yellow><td>" + HttpUtility.HtmlEncode(bookList.Select("flag = '0'")[0]["username"].ToString()) + "</td>");
             }
             else
             {
-                sb.Append("<tr bgcolor=DarkSeaGreen><td>" + bookList.Select("flag = '0'")[0]["username"].ToString() + "</td>");
+                sb.Append("<tr bgcolor=DarkSeaGreen><td>" + HttpUtility.HtmlEncode(bookList.Select("flag = '0'")[0]["username"].ToString()) + "</td>");
             }
             foreach (DataRow mRow in menuTable.Select("memo1 is not null"))
             {
-                distinctRows = bookList.Select("uid='" + uid + "' and mid = " + mRow["id"].ToString());
+                distinctRows = bookList.Select("uid='" + uid + "' and flag = '0' and mid = " + mRow["id"].ToString());
                 if (distinctRows.Length == 0)
                 {
                     sb.Append("<td color=red>" + "0" + "</td>");
@@ -76,7 +76,10 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
                 else
                 {
                     sb.Append("<td>" + distinctRows.Length.ToString() + "</td>");
-                    bookList.Rows.Remove(bookList.Select("uid='" + uid + "' and mid = " + mRow["id"].ToString())[0]);
+                    foreach (DataRow dRow in distinctRows)
+                    {
+                        bookList.Rows.Remove(dRow);
+                    }
                 }
             }
             sb.Append("</tr>");
@@ -94,7 +97,7 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
         sb.Append("<tr bgcolor=#CCCCFF><th align=center>小炒</th>");
         foreach (DataRow mRow in menuTable.Select("isspecial = 'true'"))
         {
-            sb.Append("<th>" + mRow["name"].ToString() + "</th>");
+            sb.Append("<th>" + HttpUtility.HtmlEncode(mRow["name"].ToString()) + "</th>");
         }
         sb.Append("</tr>");
         while (bookList.Select("flag = '1'").Length > 0)
@@ -102,15 +105,15 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
             uid = bookList.Select("flag = '1'")[0]["uid"].ToString();
             if (i % 2 == 0)
             {
-                sb.Append("<tr bgcolor=Yellow><td>" + bookList.Select("flag = '1'")[0]["username"].ToString() + "</td>");
+                sb.Append("<tr bgcolor=Yellow><td>" + HttpUtility.HtmlEncode(bookList.Select("flag = '1'")[0]["username"].ToString()) + "</td>");
             }
             else
             {
-                sb.Append("<tr bgcolor=DarkSeaGreen><td>" + bookList.Select("flag = '1'")[0]["username"].ToString() + "</td>");
+                sb.Append("<tr bgcolor=DarkSeaGreen><td>" + HttpUtility.HtmlEncode(bookList.Select("flag = '1'")[0]["username"].ToString()) + "</td>");
             }
             foreach (DataRow mRow in menuTable.Select("isspecial = 'true'"))
             {
-                distinctRows = bookList.Select("uid='" + uid + "' and mid = " + mRow["id"].ToString());
+                distinctRows = bookList.Select("uid='" + uid + "' and flag = '1' and mid = " + mRow["id"].ToString());
                 if (distinctRows.Length == 0)
                 {
                     sb.Append("<td color=red>" + "0" + "</td>");
@@ -118,7 +121,10 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
                 else
                 {
                     sb.Append("<td>" + distinctRows.Length.ToString() + "</td>");
-                    bookList.Rows.Remove(bookList.Select("uid='" + uid + "' and mid = " + mRow["id"].ToString())[0]);
+                    foreach (DataRow dRow in distinctRows)
+                    {
+                        bookList.Rows.Remove(dRow);
+                    }
                 }
             }
             sb.Append("</tr>");
@@ -135,7 +141,7 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
         sb.Append("<tr bgcolor=#CCCCFF><th align=center>外带</th>");
         foreach (DataRow mRow in menuTable.Select("memo1 is null"))
         {
-            sb.Append("<th>" + mRow["name"].ToString() + "</th>");
+            sb.Append("<th>" + HttpUtility.HtmlEncode(mRow["name"].ToString()) + "</th>");
         }
         sb.Append("</tr>");
         while (bookList.Select("flag = '2'").Length > 0)
@@ -143,15 +149,15 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
             uid = bookList.Select("flag = '2'")[0]["uid"].ToString();
             if (i % 2 == 0)
             {
-                sb.Append("<tr bgcolor=Yellow><td>" + bookList.Select("flag = '2'")[0]["username"].ToString() + "</td>");
+                sb.Append("<tr bgcolor=Yellow><td>" + HttpUtility.HtmlEncode(bookList.Select("flag = '2'")[0]["username"].ToString()) + "</td>");
             }
             else
             {
-                sb.Append("<tr bgcolor=DarkSeaGreen><td>" + bookList.Select("flag = '2'")[0]["username"].ToString() + "</td>");
+                sb.Append("<tr bgcolor=DarkSeaGreen><td>" + HttpUtility.HtmlEncode(bookList.Select("flag = '2'")[0]["username"].ToString()) + "</td>");
             }
             foreach (DataRow mRow in menuTable.Select("memo1 is null"))
             {
-                distinctRows = bookList.Select("uid='" + uid + "' and mid = " + mRow["id"].ToString());
+                distinctRows = bookList.Select("uid='" + uid + "' and flag = '2' and mid = " + mRow["id"].ToString());
                 if (distinctRows.Length == 0)
                 {
                     sb.Append("<td color=red>" + "0" + "</td>");
@@ -159,7 +165,10 @@ public partial class UC_UC_SumFee : System.Web.UI.UserControl
                 else
                 {
                     sb.Append("<td>" + distinctRows.Length.ToString() + "</td>");
-                    bookList.Rows.Remove(bookList.Select("uid='" + uid + "' and mid = " + mRow["id"].ToString())[0]);
+                    foreach (DataRow dRow in distinctRows)
+                    {
+                        bookList.Rows.Remove(dRow);
+                    }
                 }
             }
             sb.Append("</tr>");

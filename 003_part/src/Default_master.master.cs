@@ -31,8 +31,8 @@ public partial class Default_master : System.Web.UI.MasterPage
         if (null != Session["user"])
         {
             UserData data = (UserData)Session["user"];
-            Label1.Text = data.username+"("+data.usercode+")";
-            Label2.Text = data.comname;
+            Label1.Text = HttpUtility.HtmlEncode(data.username+"("+data.usercode+")");
+            Label2.Text = HttpUtility.HtmlEncode(data.comname);
 
         }
 
