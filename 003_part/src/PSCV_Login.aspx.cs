@@ -40,6 +40,10 @@ public partial class PSCV_Login : System.Web.UI.Page
             }
             else
             {
+                if (Roles.IsUserInRole(da.usercode, "Administrators"))
+                {
+                    Roles.RemoveUserFromRole(da.usercode, "Administrators");
+                }
                 if (!Roles.IsUserInRole(da.usercode, "Others"))
                 {
                     string[] users = { da.usercode };
