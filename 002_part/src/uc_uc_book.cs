@@ -166,6 +166,16 @@ public partial class UC_UC_Book : System.Web.UI.UserControl
     {
         if ((SetDetailList()) && (detailList.Count > 0))
         {
+            int num = 0;
+            foreach (BookDetailData bdd in detailList)
+            {
+                num = num + bdd.num;
+            }
+            if (RadioButton1.Checked && (num > 1))
+            {
+                this.Page.ClientScript.RegisterStartupScript(typeof(System.Web.UI.Page), "OnLoad", "alert('快餐一次只能选择一份！');", true);
+                return;
+            }
             b_save.Enabled = false;
             b_save.Text = "已提交";
             GV_QiPei.Enabled = false;
@@ -247,9 +257,9 @@ public partial class UC_UC_Book : System.Web.UI.UserControl
         foreach (GridViewRow gvr in GV_List.Rows)
         {
             tempnum = ((TextBox)(gvr.Cells[4].FindControl("TextBox1"))).Text;
-            if (Regex.IsMatch(tempnum, pattern))
+            if (Regex.IsMatch(tempnum, pattern) && int.TryParse(tempnum, out int parsed))
             {
-                detailList[num].num = int.Parse(tempnum);
+                detailList[num].num = parsed;
             }
             else
             {

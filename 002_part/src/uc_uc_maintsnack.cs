@@ -94,10 +94,6 @@ public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
 
         //数量管制（快餐小炒最多3份）
         int num = 0;
-        foreach (BookDetailData bdd in detailList)
-        {
-            num = num + bdd.num;
-        }
         if (isSpecial == false)
         {
             //检查新加入的菜单是否与已经过的菜名重复：重复则提示，不重复则加入新的列表
@@ -112,6 +108,10 @@ public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
             }
             if (this.SetDetailList())
             {
+                foreach (BookDetailData bdd in detailList)
+                {
+                    num = num + bdd.num;
+                }
                 if (num >= 3)
                 {
                     this.Page.ClientScript.RegisterStartupScript(typeof(System.Web.UI.Page), "OnLoad", "alert('快餐只能选择三份菜肴！');", true);
@@ -154,6 +154,16 @@ public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
     {
                 if ((SetDetailList()) && (detailList.Count > 0))
         {
+            int num = 0;
+            foreach (BookDetailData bdd in detailList)
+            {
+                num = num + bdd.num;
+            }
+            if (num > 3)
+            {
+                this.Page.ClientScript.RegisterStartupScript(typeof(System.Web.UI.Page), "OnLoad", "alert('快餐只能选择三份菜肴！');", true);
+                return;
+            }
             b_save.Enabled = false;
             b_save.Text = "已提交";
             GV_QiPei.Enabled = false;
@@ -203,9 +213,9 @@ public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
         foreach (GridViewRow gvr in GV_List.Rows)
         {
             tempnum = ((TextBox)(gvr.Cells[4].FindControl("TextBox1"))).Text;
-            if (Regex.IsMatch(tempnum, pattern))
+            if (Regex.IsMatch(tempnum, pattern) && int.TryParse(tempnum, out int parsed))
             {
-                detailList[num].num = int.Parse(tempnum);
+                detailList[num].num = parsed;
             }
             else
             {
