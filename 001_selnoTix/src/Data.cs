@@ -43,10 +43,8 @@ namespace selnoTix
                 
 					SqlCommand com=new SqlCommand(sqlSelect,connect);
 
-					// The reader and connection are closed only after a full read. If a read or
-					// cast throws, neither is closed here.
-					SqlDataReader dread=com.ExecuteReader();
-
+					// Disposing the reader closes the connection too, also when a read or cast throws.
+					using(SqlDataReader dread=com.ExecuteReader(CommandBehavior.CloseConnection))
 					while(dread.Read())
 					{
 
@@ -63,7 +61,6 @@ namespace selnoTix
 						aList.Add(anchor);
 					}
 				
-					dread.Close();
 					connect.Close();
 				}
 				catch(Exception exp)

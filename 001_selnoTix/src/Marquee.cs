@@ -290,9 +290,9 @@ namespace selnoTix
 			}
 			catch(Exception exp)
 			{
-				// Any load or render failure is written into the page output in place of the
-				// ticker. The marquee tag may then be left open.
-				output.Write(exp);
+				// Any load or render failure's message is written, encoded, into the page output in
+				// place of the ticker. The marquee tag may then be left open.
+				output.Write(HttpUtility.HtmlEncode(exp.Message));
 			}
 
 		}

@@ -67,6 +67,11 @@ namespace System.Data.SqlClient
             return new SqlDataReader(Inner.ExecuteReader());
         }
 
+        public SqlDataReader ExecuteReader(CommandBehavior behavior)
+        {
+            return new SqlDataReader(Inner.ExecuteReader(behavior));
+        }
+
         public void Dispose()
         {
             Inner.Dispose();
