@@ -1,13 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
 using System.Text.RegularExpressions;
+using LORRINOR.Common;
 using LORRINOR.DataAccess;
+using MySqlConnector;
 using Xunit;
 
 /// <summary>
 /// The canteen site as its users work it, over HTTP against the site that ./run.sh test serves on
 /// the test database. Tomorrow's menu: 红烧肉 and 青菜, and the stir-fry 小炒牛肉.
 /// </summary>
+[Collection("links")]
 public class SiteTests
 {
     private static readonly string Tomorrow = DateTime.Today.AddDays(1).ToString("yyyyMMdd");
@@ -60,6 +65,23 @@ public class SiteTests
     }
 
     [Fact]
+    public void AdministratorMovedToAnOrdinaryRoleLosesTheAdminPages()
+    {
+        Users.DeleteUser("w07");
+        Users.InsertUser("w07", "用户w07", "01", "职工食堂", "123456", 0m);
+        using (var con = new MySqlConnection(ConfigurationManager.ConnectionStrings["PQQS"].ConnectionString))
+        using (var cmd = new MySqlCommand("UPDATE users SET role = '0' WHERE usercode = 'w07'", con))
+        {
+            con.Open();
+            cmd.ExecuteNonQuery();
+            Assert.Equal("/Admin/SumFee.aspx", Browser.LogIn("w07", "123456").Get("Admin/SumFee.aspx").Path);
+            cmd.CommandText = "UPDATE users SET role = '1' WHERE usercode = 'w07'";
+            cmd.ExecuteNonQuery();
+        }
+        Assert.StartsWith("/PSCV_Login.aspx", Browser.LogIn("w07", "123456").Get("Admin/SumFee.aspx").Path);
+    }
+
+    [Fact]
     public void PasswordChangesOnlyWithTheOldOne()
     {
         Browser b = NewEmployee("w01", 0m);
@@ -109,6 +131,27 @@ public class SiteTests
     }
 
     [Fact]
+    public void FeeSummaryCountsEachUsersBookingsOnceByTypeWithNamesAsText()
+    {
+        const string day = "20300120";
+        Measures.InsertMenu("<b>炖鸡</b>", 10m, day, false);
+        Measures.InsertMenu("干锅", 18m, day, true);
+        DataRow[] menu = { Measures.GetSomeMenus(day, day).Rows[0], Measures.GetSomeMenus(day, day).Rows[1] };
+        Users.DeleteUser("w06");
+        Users.InsertUser("w06", "<i>用户</i>", "02", "信息中心", "123456", 100m);
+        List<BookDetailData> orders = new List<BookDetailData>();
+        foreach (int m in new[] { 0, 0, 1 })
+            orders.Add(new BookDetailData("w06", (int)menu[m]["id"], menu[m]["name"].ToString(), 1, 10m, day, day, "2"));
+        orders.Add(new BookDetailData("w06", (int)menu[1]["id"], "干锅", 1, 18m, day, day, "1"));
+        Measures.InsertBookDetails(orders);
+
+        Assert.Contains("&lt;i&gt;用户&lt;/i&gt;(w06)", Browser.LogIn("w06", "123456").Html);
+        string sum = Browser.LogIn("admin", "123456").Get("Admin/SumFee.aspx?sd=" + day + "&ed=" + day).Html;
+        Assert.Contains("<th align=center>小炒</th><th>干锅</th></tr><tr bgcolor=Yellow><td>&lt;i&gt;用户&lt;/i&gt;</td><td>1</td></tr></table>", sum);
+        Assert.Contains("<th align=center>外带</th><th>&lt;b&gt;炖鸡&lt;/b&gt;</th><th>干锅</th></tr><tr bgcolor=Yellow><td>&lt;i&gt;用户&lt;/i&gt;</td><td>2</td><td>1</td></tr></table>", sum);
+    }
+
+    [Fact]
     public void WrongDishOrQuantityIsRefused()
     {
         Browser b = NewEmployee("w03", 100m);
@@ -134,8 +177,26 @@ public class SiteTests
         Assert.Contains("快餐 ￥6.00 红烧肉,青菜", b.Text("GV_QiPei"));
         b.Click("选择", "快餐").Click("选择", "快餐");
         Assert.Equal("快餐一次只能选择一份！", b.Alert);
-        b.Submit(Fields("b_save", "提交"));
+        b.Submit(Fields("GV_List$ctl02$TextBox1", "2", "b_save", "提交"));
+        Assert.Equal("快餐一次只能选择一份！", b.Alert);
+        Assert.Equal(20m, Users.GetUserByCode("w04").balance);
+        b.Submit(Fields("GV_List$ctl02$TextBox1", "1", "b_save", "提交"));
         Assert.Equal(14m, Users.GetUserByCode("w04").balance);
+    }
+
+    [Fact]
+    public void FastFoodSetKeepsToThreePortions()
+    {
+        const string day = "20300121";
+        foreach (string dish in new[] { "鱼香肉丝", "土豆丝", "番茄蛋" })
+            Measures.InsertMenu(dish, 8m, day, false);
+        Browser admin = Browser.LogIn("admin", "123456").Get("Admin/MaintSnack.aspx?sd=" + day);
+        admin.Click("选择", "鱼香肉丝").Click("选择", "土豆丝").Click("选择", "番茄蛋", Fields("GV_List$ctl02$TextBox1", "2"));
+        Assert.Equal("快餐只能选择三份菜肴！", admin.Alert);
+        Assert.DoesNotContain("番茄蛋", admin.Text("GV_List"));
+        admin.Submit(Fields("GV_List$ctl02$TextBox1", "3", "b_save", "提交"));
+        Assert.Equal("快餐只能选择三份菜肴！", admin.Alert);
+        Assert.Equal(3, Measures.GetSomeMenus(day, day).Rows.Count);
     }
 
     [Fact]

@@ -6,6 +6,7 @@ using MySqlConnector;
 using selnoTix;
 using Xunit;
 
+[Collection("links")]
 public class TickerTests
 {
     // Mono: the first HtmlEncode without a set encoder loads web config and hides Tests.dll.config's connection strings.
@@ -78,11 +79,36 @@ public class TickerTests
     }
 
     [Fact]
+    public void FailedReadReleasesItsConnection()
+    {
+        string cs = ConfigurationManager.ConnectionStrings["PQQS"].ConnectionString;
+        using (var con = new MySqlConnection(cs))
+        using (var cmd = new MySqlCommand("INSERT INTO links (title, text, url, date) VALUES ('undated', 'undated', '', NULL)", con))
+        {
+            con.Open();
+            cmd.ExecuteNonQuery();
+            try
+            {
+                Marquee m = new Marquee { IsXML = false, ConnectionString = cs + ";Maximum Pool Size=1;Connection Timeout=3" };
+                string first = Render(m);
+                Assert.DoesNotContain("<A href", first);
+                Assert.Equal(first, Render(m));
+            }
+            finally
+            {
+                cmd.CommandText = "DELETE FROM links WHERE title = 'undated'";
+                cmd.ExecuteNonQuery();
+            }
+        }
+    }
+
+    [Fact]
     public void MissingXmlFileIsWrittenInPlaceOfTheList()
     {
         string path = Path.Combine(Path.GetTempPath(), "ticker_missing_" + Guid.NewGuid().ToString("N") + ".xml");
         string html = Render(new Marquee { IsXML = true, ConnectionString = path, MarqueeDirection = Direction.left });
-        Assert.Contains(typeof(FileNotFoundException).FullName, html);
+        Assert.Contains(Path.GetFileName(path), html);
+        Assert.DoesNotContain("selnoTix.Data.GetNews", html);
         Assert.DoesNotContain("<A href", html);
     }
 }
