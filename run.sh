@@ -73,12 +73,12 @@ stop() {
 
 install
 dotnet build Web/Web.csproj -nologo -v q
-dotnet build 005_VELBETRADataAccess/example/example.csproj -nologo -v q
+dotnet build VELBETRA.DataAccess/example/example.csproj -nologo -v q
 start_db
 case "${1:-}" in
   test)
-    load pqqs_test 007_LORRINORDataAccess/sql/pqqs.sql fresh
-    load velbetra_test 005_VELBETRADataAccess/sql/velbetra.sql fresh
+    load pqqs_test LORRINOR.DataAccess/sql/pqqs.sql fresh
+    load velbetra_test VELBETRA.DataAccess/sql/velbetra.sql fresh
     # the tests' site: a copy of Web/ on the test database, ordering open all day
     stop 8081; rm -rf $DATA/web-test; cp -r Web $DATA/web-test; rm -rf $DATA/web-test/App_Data
     sed -i 's/Database=pqqs;/Database=pqqs_test;/; s/"TheLastBookTime" value="[^"]*"/"TheLastBookTime" value="23:59"/' $DATA/web-test/web.config
@@ -87,8 +87,8 @@ case "${1:-}" in
     dotnet test tests/Tests.csproj -nologo
     ;;
   start)
-    load pqqs 007_LORRINORDataAccess/sql/pqqs.sql
-    load velbetra 005_VELBETRADataAccess/sql/velbetra.sql
+    load pqqs LORRINOR.DataAccess/sql/pqqs.sql
+    load velbetra VELBETRA.DataAccess/sql/velbetra.sql
     stop 8080; serve $ROOT/Web 9000 8080
     echo "The site is at http://127.0.0.1:8080/ (admin or 1001, password 123456)"
     ;;

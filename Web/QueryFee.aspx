@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Default.master" Title="费用查询" %>
-<%@ Register Src="~/UC/UC_UC_QueryFee.ascx" TagPrefix="uc" TagName="QueryFee" %>
+<%@ Register Src="~/UC/UC_QueryFee.ascx" TagPrefix="uc" TagName="QueryFee" %>
 <script runat="server">
     // The .xls export renders GridView1 outside the form.
     public override void VerifyRenderingInServerForm(Control control)
