@@ -91,7 +91,7 @@ namespace LORRINOR.DataAccess
             using (SqlConnection objConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["PQQS"].ConnectionString))
             using (SqlDataAdapter objDA = new SqlDataAdapter(TSql, objConnection))
             {
-                objDA.SelectCommand.Parameters.Add(new SqlParameter("@theDate", (object)theDate ?? string.Empty));
+                objDA.SelectCommand.Parameters.Add(new SqlParameter("@theDate", theDate ?? string.Empty));
                 objConnection.Open();
                 objDA.Fill(objDT);
             }

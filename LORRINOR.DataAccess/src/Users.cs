@@ -57,7 +57,7 @@ namespace LORRINOR.DataAccess
             using (SqlCommand myCommand = new SqlCommand(TSql, objConnection))
             {
                 myCommand.Parameters.Add(new SqlParameter("@balance", theBalance));
-                myCommand.Parameters.Add(new SqlParameter("@usercode", (object)usercode ?? string.Empty));
+                myCommand.Parameters.Add(new SqlParameter("@usercode", usercode ?? string.Empty));
                 objConnection.Open();
                 myCommand.ExecuteNonQuery();
             }
@@ -91,7 +91,7 @@ namespace LORRINOR.DataAccess
                 string TSql = "update users set password=123456 where usercode=@uc";
                 using (SqlCommand myCommand = new SqlCommand(TSql, objConnection))
                 {
-                    myCommand.Parameters.Add(new SqlParameter("@uc", (object)uc ?? string.Empty));
+                    myCommand.Parameters.Add(new SqlParameter("@uc", uc ?? string.Empty));
                     objConnection.Open();
                     return myCommand.ExecuteNonQuery();
                 }
@@ -121,7 +121,7 @@ namespace LORRINOR.DataAccess
             using (SqlConnection objConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["PQQS"].ConnectionString))
             using (SqlCommand myCommand = new SqlCommand(TSql, objConnection))
             {
-                myCommand.Parameters.Add(new SqlParameter("@uc", (object)uc ?? string.Empty));
+                myCommand.Parameters.Add(new SqlParameter("@uc", uc ?? string.Empty));
                 objConnection.Open();
                 myCommand.ExecuteNonQuery();
             }

@@ -152,7 +152,7 @@ public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
 
     protected void b_save_Click(object sender, EventArgs e)
     {
-                if ((SetDetailList()) && (detailList.Count > 0))
+        if ((SetDetailList()) && (detailList.Count > 0))
         {
             int num = 0;
             foreach (BookDetailData bdd in detailList)
@@ -168,7 +168,6 @@ public partial class UC_UC_MaintSnack : System.Web.UI.UserControl
             b_save.Text = "已提交";
             GV_QiPei.Enabled = false;
             GV_List.Enabled = false;
-            GridViewRow footRow = GV_List.FooterRow;
             Measures.InsertSnack(detailList);
         }
         else if (detailList.Count == 0)
