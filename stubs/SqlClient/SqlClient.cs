@@ -162,11 +162,6 @@ namespace System.Data.SqlClient
             return inner.Read();
         }
 
-        public void Close()
-        {
-            inner.Close();
-        }
-
         public void Dispose()
         {
             inner.Dispose();
